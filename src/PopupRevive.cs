@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fills the revive popup texts each time it opens, so they follow the current language.
+/// </summary>
+public class PopupRevive : MonoBehaviour {
+
+    public Text title;
+    public Text message;
+    public Text yesButton;
+    public Text noButton;
+
+	// Use this for initialization
+	void OnEnable () {
+        title.text = Localization.GetText("ui.titleRevive").ToUpper();
+        message.text = Localization.GetText("ui.messageRevive");
+        yesButton.text = Localization.GetText("ui.yes").ToUpper();
+        noButton.text = Localization.GetText("ui.no").ToUpper();
+    }
+}
