@@ -1,17 +1,13 @@
 using System;
 using UnityEngine;
 
-public class AnimatorUtils
+public static class AnimatorUtils
 {
-    public AnimatorUtils()
-    {
-
-    }
     /// <summary>
     /// Matches the clip name exactly, case included. Returns -1 when the animator is null or no
     /// clip has that name. An animator with no controller throws.
     /// </summary>
-    public static float GetAnimationClipLenght(Animator anim, string animName)
+    public static float GetAnimationClipLenght(this Animator anim, string animName)
     {
         if (anim != null)
         {

@@ -174,6 +174,24 @@ public static class GameObjectExtensions
         return gameObject.GetComponent(typeof(T)) as T;
     }
 
+    /// <summary>
+    /// Scales the object so that its sprite covers the camera's view: in width when fitToScreenWidth
+    /// is not 0, in height when fitToScreenHeight is not 0.
+    /// </summary>
+    public static void ResizeSpriteToScreen(this GameObject gameObject, Camera camera, int fitToScreenWidth, int fitToScreenHeight)
+    {
+        SpriteRenderer spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
+        if (null == spriteRenderer || null == spriteRenderer.sprite) return;
+
+        float worldScreenHeight = camera.orthographicSize * 2;
+        float worldScreenWidth = worldScreenHeight * Screen.width / Screen.height;
+        Vector3 size = spriteRenderer.sprite.bounds.size;
+        Vector3 scale = gameObject.transform.localScale;
+        if (fitToScreenWidth != 0) scale.x = worldScreenWidth / size.x;
+        if (fitToScreenHeight != 0) scale.y = worldScreenHeight / size.y;
+        gameObject.transform.localScale = scale;
+    }
+
     #region ROTATION
     /// <summary>
     /// Reads the raw x, y and z fields of the rotation quaternion, not Euler angles in degrees.

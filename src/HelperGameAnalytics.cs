@@ -19,6 +19,10 @@ public class HelperGameAnalytics : MonoBehaviour {
 		GameAnalytics.NewProgressionEvent (progressionStatus, progression01, progression02, progression03, score);
 	}
 
+	public static void NewProgressionEvent(GA_Progression.GAProgressionStatus progressionStatus, string progression01, string progression02){
+		GameAnalytics.NewProgressionEvent (progressionStatus, progression01, progression02);
+	}
+
 	public static void NewDesignEvent(string eventName,float eventValue){
 		//Design events are used to track design aspects in the game.
 		GameAnalytics.NewDesignEvent(eventName,eventValue);

@@ -96,9 +96,8 @@ public class HelperSharing
 		}else{
 			_appURL="https://apps.facebook.com/example-game";
 		}
-		// This reads the literal key "ppKeyLastScoreppKeyCurrentGameModeId"; no mode id is
-		// inserted into it.
-		int score =PlayerPrefs.GetInt("ppKeyLastScoreppKeyCurrentGameModeId");
+		// The last score of the current mode.
+		int score =PlayerPrefs.GetInt(Constants.playerPrefsKeyLastScore + PlayerPrefs.GetInt(Constants.playerPrefsCurrentGameModeID));
 		_shareSheet.Text = Localization.GetText("dialog.shareMessage",score,_appURL);
 		
 		//finilaze sharing, on iPad set popover location from touch point

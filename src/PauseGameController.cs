@@ -131,8 +131,8 @@ public class PauseGameController : MonoBehaviour
         _isAnimClose = true;
         _isAnimForReplay = true;
         _menu.ResetGameToReplay();
-        // The current game mode id indexes Constants.gameModes and must be in range.
-        HelperGameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GA_Progression.GAProgressionStatus.GAProgressionStatusStart, "replayGame", Constants.gameModes[PlayerPrefs.GetInt("ppKeyCurrentGameModeId")].modeName);
+        // The current game mode id is 1-based, so it indexes Constants.gameModes less one.
+        HelperGameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GA_Progression.GAProgressionStatus.GAProgressionStatusStart, "replayGame", Constants.gameModes[PlayerPrefs.GetInt("ppKeyCurrentGameModeId") - 1].modeName);
     }
 
     public void PlayClicked ()

@@ -7,8 +7,8 @@ public class Rating : Base{
     
     private bool CanAskToRate()
 	{
-		// Reads the literal key "ppKeyGamesPlayedppKeyCurrentGameModeId".
-		nbPlay= PlayerPrefs.GetInt("ppKeyGamesPlayedppKeyCurrentGameModeId",0);
+		// Games played of the current mode.
+		nbPlay= PlayerPrefs.GetInt(Constants.playerPrefsKeyGamesPlayed + PlayerPrefs.GetInt(Constants.playerPrefsCurrentGameModeID),0);
         
         //every N games
         return nbPlay>0 &&  nbPlay%Constants.minGameBeforeRating==0;

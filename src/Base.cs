@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base of the game's MonoBehaviours.
+/// </summary>
+public class Base : MonoBehaviour
+{
+}

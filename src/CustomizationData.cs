@@ -1,0 +1,5 @@
+public class CustomizationData
+{
+    public int id;
+    public int price;
+}

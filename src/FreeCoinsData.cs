@@ -1,0 +1,6 @@
+public class FreeCoinsData
+{
+    public int id;
+    public int coins;
+    public string name;
+}

@@ -1,0 +1,5 @@
+public class GameModeData
+{
+    public int modeID;
+    public string modeName;
+}

@@ -1,0 +1,6 @@
+public class MissionData
+{
+    public int missionID;
+    public int groupID;
+    public int missionValue;
+}
