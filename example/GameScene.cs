@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -99,6 +100,7 @@ public static class GameScene
         canvasMenu.GetComponent<Animator>().runtimeAnimatorController = Controller(
             "optionOpen", "panel_option_open", "OptionsEnterAnimEnd", "optionClose", "panel_option_close", "OptionsCloseAnimEnd",
             "homeClose", "panel_home_close", "HomeCloseAnimEnd", "homeEnterFast", "panel_home_enter", "HomeEnterAnimEnd");
+        canvasMenu.GetComponent<Animator>().runtimeAnimatorController.animationClips.First(c => c.name == "panel_home_close").activeAtEnd["home_panel"] = false;
         MenuController menu = canvasMenu.GetComponent<MenuController>();
         menu.musicMenu = Clip("music-menu");
 

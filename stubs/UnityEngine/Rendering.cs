@@ -186,11 +186,13 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) { labels.Add(text); }
     }
 
-    // A clip as the animation assets would give it: its length and the method its end event calls.
+    // A clip as the animation assets would give it: its length, the method its end event calls and
+    // the children whose activity it keys at its end.
     public class AnimationClip : Object
     {
         public float length;
         public string endEvent;
+        public readonly Dictionary<string, bool> activeAtEnd = new Dictionary<string, bool>();
 
         public AnimationClip(string name, float length, string endEvent)
         {
@@ -257,6 +259,7 @@ namespace UnityEngine
             if (_time < _playing.length) return;
             AnimationClip ended = _playing;
             _playing = null;
+            foreach (KeyValuePair<string, bool> key in ended.activeAtEnd) transform.Find(key.Key).gameObject.SetActive(key.Value);
             if (ended.endEvent != null) gameObject.SendMessage(ended.endEvent);
         }
     }
