@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -118,6 +119,10 @@ public static class Host
         {
             if (sprite.sprite != null) text.Append(" [").Append(sprite.sprite.name).Append(']');
             text.AppendFormat(" #{0:X2}{1:X2}{2:X2}", (int)Math.Round(sprite.color.r * 255), (int)Math.Round(sprite.color.g * 255), (int)Math.Round(sprite.color.b * 255));
+            // where it stands, and how far it leans, so that lifts, falls and shakes can be followed
+            text.AppendFormat(CultureInfo.InvariantCulture, " at ({0:F2}, {1:F2})", t.position.x, t.position.y);
+            float lean = Mathf.DeltaAngle(0, t.eulerAngles.z);
+            if (Math.Abs(lean) > 0.01f) text.AppendFormat(CultureInfo.InvariantCulture, " leaning {0:F1}", lean);
         }
         LineRenderer line = t.GetComponent<LineRenderer>();
         if (line != null && line.positionCount > 0) text.Append(" line of ").Append(line.positionCount).Append(" points");

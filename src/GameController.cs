@@ -47,9 +47,10 @@ public class GameController : GameSocleController {
         
         //Charge a nouveau la grille si elle a été détruite
         if(gridObj==null){
-            // The grid is destroyed when returning home from pause, so re-enabling the controller
-            // must rebuild it before play can resume.
+            // The grid is destroyed when returning home, so re-enabling the controller must rebuild
+            // it and start a new game before play can resume.
             this.Awake();
+            StartGame();
         }
         
         

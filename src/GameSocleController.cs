@@ -91,6 +91,7 @@ public class GameSocleController : Base
     {
         _isRevived = false;
         _isEnded = false;
+        _coins = 0;
     }
 
     public virtual void Restart()
@@ -106,6 +107,7 @@ public class GameSocleController : Base
     {
         _isRevived = false;
         _gameDuration = 0;
+        _coins = 0;
         SoundManager.Instance.PlayMusic(musicGame);
 
         ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.GameOver);

@@ -21,7 +21,8 @@ public class MissionsController : MonoBehaviour
     /*********************************************************************
     *                        --> UNITY FUNCTIONS <--                     *
     *********************************************************************/
-    void Start ()
+    // Awake, so that the missions are stored and the rows built before the first OnEnable counts them
+    void Awake ()
 	{
         // On first launch every mission in Constants.missions is stored with progress 0; an empty
         // mission list would make the Remove below throw.
@@ -61,8 +62,6 @@ public class MissionsController : MonoBehaviour
 
     void OnEnable ()
 	{
-        // Start runs after the first OnEnable, so on the first enable the list is still null and
-        // no layout happens.
         if (_missions != null)
         {
             int i = _missions.Count - 1;

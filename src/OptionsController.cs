@@ -93,6 +93,7 @@ public class OptionsController : MonoBehaviour
             }
         }
         Localization.Synchronize();
+        GameEventManager.ChangeLanguage();
         UpdateTexts();
         _homeController.UpdateText();
     }
