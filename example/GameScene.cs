@@ -43,7 +43,9 @@ public static class GameScene
         GameObject missionPrefab = UI("mission", null, typeof(MissionController));
         Label("description", missionPrefab).tag = "MissionDescription";
         Label("counter", missionPrefab).tag = "MissionCounter";
-        UI("jauge", missionPrefab, typeof(Image)).tag = "MissionJauge";
+        GameObject jauge = UI("jauge", missionPrefab, typeof(Image));
+        jauge.tag = "MissionJauge";
+        jauge.GetComponent<Image>().sprite = block;
         Engine.MakePrefab(missionPrefab);
 
         GameObject modePrefab = UI("mode", null, typeof(Text), typeof(GameModeController));

@@ -62,6 +62,7 @@ public class GameController : GameSocleController {
 	/// </summary>
 	protected override void OnDisable(){
 
+		base.OnDisable ();
 		GameEventManager.OnAddScore -= AddScore;
 		GameEventManager.OnAddPerfect -= AddPerfect;
 		GameEventManager.OnEndGame -= EndGame;
@@ -205,7 +206,7 @@ public class GameController : GameSocleController {
 		// Random.Range with ints excludes its upper bound, so packs drawn at random run from 0 to
 		// kNumTotalColors-2.
 		int lenght =Constant.kNumTotalColors-1;
-		int current=PlayerPrefs.GetInt("kColorPack",lenght);
+		int current=PlayerPrefs.GetInt("kColorPack");
 		int random;
         int counter=0;
 		do{

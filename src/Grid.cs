@@ -283,6 +283,7 @@ public class Grid: Node
 
     private void UndoRoute () {
         DeselectLastColumn();
+        SetBonusScoreMaxCol();
         if (vectorLine.points.IsNotEmpty()) vectorLine.points.RemoveLast();
         if (colIndexesForSegment.IsNotEmpty()) colIndexesForSegment.RemoveLast();
         Singleton<SoundManager>.Instance.PlaySound(deselect);

@@ -29,10 +29,12 @@ public abstract class GameTest : IDisposable
         Engine.RunFrame(Host.Frame);
     }
 
+    // No script may have thrown (the engine logs it and goes on, as Unity does).
     public void Dispose()
     {
         Console.SetOut(console);
         Engine.UnloadScene();
         PlayerPrefs.DeleteAll();
+        Assert.DoesNotContain("Exception: ", log.ToString());
     }
 }
