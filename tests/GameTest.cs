@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,7 @@ public abstract class GameTest : IDisposable
         Engine.UnloadScene();
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.SetOut(log);
     }
 

@@ -234,7 +234,7 @@ public class RulesTests : RuleFlow
     }
 
     [Fact]
-    public void ShareIsOfferedFromTheThirdBestScoreOn()
+    public void ShareIsOfferedFromTheFourthBestScoreOn()
     {
         for (int best = 1; best <= 3; best++) HelperSharing.AskToShareHighScore();
         Assert.Equal(2, PlayerPrefs.GetInt("ppKeyShareBestScore"));
