@@ -119,7 +119,6 @@ namespace UnityEngine
         static readonly Stopwatch clock = Stopwatch.StartNew();
 
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale = 1;
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }

@@ -28,7 +28,7 @@ namespace UnityEngine
         static GameObject hovered, pressed;
         static bool wasHeld;
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         /// <summary>Set by Application.Quit.</summary>
         public static bool quitRequested { get; internal set; }
 
@@ -95,7 +95,6 @@ namespace UnityEngine
         public static void RunFrame(float seconds)
         {
             frameCount++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
 
