@@ -29,9 +29,8 @@ public class HelperHierarchy : MonoBehaviour {
 		navigation_panel.SetActive (false);
 		
 		canvas_ui_game.SetActive (true);
-		// The end panel starts active inside the canvas, so it shows only once the game canvas is
-		// shown.
-		end_panel.SetActive (true);
+		// The end panel starts hidden: opening it ends a game, counting it and adding its coins.
+		end_panel.SetActive (false);
 		pause_panel.SetActive (false);
 		popup_panel_notEnoughCoin.SetActive (false);
 		popup_panel_quitConfirm.SetActive (false);

@@ -58,8 +58,7 @@ public class HomeController : MonoBehaviour
         int modeID = PlayerPrefs.GetInt(Constants.playerPrefsCurrentGameModeID);
         tapToPlay.text = Localization.GetText("ui.tapToPlay").ToUpper();
         bestScore.text = Localization.GetText("ui.bestScore") + " : " + PlayerPrefs.GetInt(Constants.playerPrefsKeyBestScore + modeID);
-        // Shows the stored count minus one, so a never-played mode displays -1.
-        gamesPlayed.text = Localization.GetText("ui.gamesPlayed") + " : " + (PlayerPrefs.GetInt(Constants.playerPrefsKeyGamesPlayed + modeID) - 1);
+        gamesPlayed.text = Localization.GetText("ui.gamesPlayed") + " : " + PlayerPrefs.GetInt(Constants.playerPrefsKeyGamesPlayed + modeID);
     }
 
     //==> MONOBEHAVIOUR

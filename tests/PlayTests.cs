@@ -132,7 +132,7 @@ public class PlayTests : GameTest
     [Fact]
     public void DecliningReviveEndsOnTheEndScreenWithItsPromptsAndButtons()
     {
-        PlayerPrefs.SetInt("ppKeyGamesPlayed1", 3);   // this game makes five: rating prompt
+        PlayerPrefs.SetInt("ppKeyGamesPlayed1", 4);   // this game makes five: rating prompt
         PlayerPrefs.SetInt("ppKeyShareBestScore", 2); // later best scores: share prompt
         Play();
         PlayerPrefs.SetInt("ppKeyGamesPlayedInSession", 2); // third game of the session: interstitial
@@ -166,6 +166,7 @@ public class PlayTests : GameTest
         Host.Click("end_panel/HomeClicked");
         Host.Wait(0.5f);
         Assert.Contains("bestScore \"Best score : 4\"", Host.Show("home_panel"));
+        Assert.Contains("gamesPlayed \"Games played : 6\"", Host.Show("home_panel"));
     }
 
     [Fact]
