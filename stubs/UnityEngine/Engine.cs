@@ -284,9 +284,14 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                // As in Unity, an exception in a message is logged and the game goes on.
-                Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + target.GetType().Name + "." + name + "\n" + e.InnerException.StackTrace);
+                LogException(e.InnerException, target.GetType().Name + "." + name);
             }
+        }
+
+        // As in Unity, an exception in a script is logged and the game goes on.
+        internal static void LogException(Exception e, string where)
+        {
+            Debug.Log(e.GetType().Name + ": " + e.Message + " in " + where + "\n" + e.StackTrace);
         }
 
         // ---- invokes and coroutines
@@ -322,7 +327,15 @@ namespace UnityEngine
         internal static void Step(Coroutine c)
         {
             c.lastFrame = frameCount;
-            bool more = c.routine.MoveNext();
+            bool more = false;
+            try
+            {
+                more = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                LogException(e, c.owner.GetType().Name + " coroutine");
+            }
             if (!more || c.done)
             {
                 c.done = true;

@@ -168,8 +168,6 @@ namespace UnityEngine
             Debug.Log("Audio: play " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
         }
 
-        public void Stop() { isPlaying = false; }
-
         public void PlayOneShot(AudioClip oneShot) { }
     }
 

@@ -65,7 +65,14 @@ namespace UnityEngine.Events
                 object[] args = _arguments[i] == null ? new object[0] : new[] { _arguments[i] };
                 Type[] types = Array.ConvertAll(args, a => a.GetType());
                 MethodInfo m = _persistent[i].Key.GetType().GetMethod(_persistent[i].Value, types);
-                m.Invoke(_persistent[i].Key, args);
+                try
+                {
+                    m.Invoke(_persistent[i].Key, args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Engine.LogException(e.InnerException, _persistent[i].Value);
+                }
             }
             foreach (UnityAction call in _listeners.ToArray()) call();
         }
