@@ -114,7 +114,7 @@ public static class Host
         if (label != null && label.enabled) text.Append(" \"").Append(label.text).Append('"');
         Image image = t.GetComponent<Image>();
         if (image != null && image.enabled && image.sprite != null) text.Append(" [").Append(image.sprite.name).Append(']');
-        if (image != null && image.enabled && image.fillAmount != 1) text.AppendFormat(CultureInfo.InvariantCulture, " filled {0:P0}", image.fillAmount);
+        if (image != null && image.enabled && image.fillAmount != 1) text.AppendFormat(CultureInfo.InvariantCulture, " filled {0:0}%", image.fillAmount * 100);
         SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled)
         {
