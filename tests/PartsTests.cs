@@ -107,6 +107,11 @@ public class PartsTests : RuleFlow
         Assert.Equal(7, PlayerPrefs.GetInt("ppKeyLastCoins1"));
         Assert.Equal(7, PlayerPrefs.GetInt("ppKeyCoins"));
         Assert.Contains("coinsCounter \"7\"", Host.Show("end_panel"));
+        Host.Click("ReplayClicked");
+        EventManager.AddCoin(1);
+        ToEndScreen();
+        Assert.Equal(1, PlayerPrefs.GetInt("ppKeyLastCoins1"));
+        Assert.Contains("coinsCounter \"8\"", Host.Show("end_panel"));
     }
 
     [Fact]

@@ -83,6 +83,7 @@ public class PlayTests : GameTest
         Host.Move("Item(4,0)1");
         Assert.False(GameObject.Find("Item(5,1)1").GetComponent<Item>().isSelected);
         Assert.DoesNotContain("\"2\"", Host.Show("ScoreLabel5"));
+        Assert.Contains("\"+2\"", Host.Show("ScoreBonus2"));
         Host.Up();
         Assert.Contains("labelScore \"4\"", Host.Show("game_panel_main"));
         Host.Wait(1.5f);
@@ -127,6 +128,14 @@ public class PlayTests : GameTest
         Host.Wait(35);
         Assert.Null(GameObject.Find("popup_panel_revive"));
         Assert.NotNull(GameObject.Find("end_panel"));
+        // a new game from home offers it again
+        Host.Click("end_panel/HomeClicked");
+        Host.Wait(0.5f);
+        Host.Click("tapToPlay");
+        Host.Wait(0.5f);
+        Host.Click("PlayTapped");
+        Host.Wait(30);
+        Assert.NotNull(GameObject.Find("popup_panel_revive"));
     }
 
     [Fact]
@@ -233,7 +242,7 @@ public class PlayTests : GameTest
         Host.Wait(0.5f);
         Host.Swipe("tutoPanel", "left");
         Host.Swipe("tutoPanel", "left");
-        foreach (string e in new[] { "progression Start playGame", "design pause:homeClicked:cancel", "progression Start replayGame", "design game:revive:cancel", "progression Complete endGame", "design end:shareClicked", "design end:homeClicked", "design options:tutoComplete" })
+        foreach (string e in new[] { "progression Start playGame", "design pause:homeClicked:cancel", "progression Start replayGame:Game Mode 1", "design game:revive:cancel", "progression Complete endGame", "design end:shareClicked", "design end:homeClicked", "design options:tutoComplete" })
             Assert.Contains("GameAnalytics: " + e, log.ToString());
     }
 }
