@@ -99,9 +99,10 @@ public static class Host
         {
             foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null)) Print(root.transform, 0, text);
         }
-        else if (Found(name) != null)
+        else
         {
-            Print(GameObject.Find(name).transform, 0, text);
+            GameObject go = Found(name);
+            if (go != null) Print(go.transform, 0, text);
         }
         return text.ToString();
     }
