@@ -118,8 +118,12 @@ public static class GameScene
         modes.prefab = modePrefab;
         modes.pagination = Pagination("pagination", carousel, navDotPrefab, dotMaterial);
         carousel.GetComponent<ScrollRectSnap>().pagination = modes.pagination.GetComponent<Pagination>();
-        Button("PreviousArrowClicked", home, modes, "PreviousArrowClicked");
-        Button("NextArrowClicked", home, modes, "NextArrowClicked");
+        // Each arrow also refreshes the home texts for the mode it selects; a swipe on the modes clicks the arrow.
+        ScrollRectSnap modeSnap = carousel.GetComponent<ScrollRectSnap>();
+        modeSnap.previousButton = Button("PreviousArrowClicked", home, modes, "PreviousArrowClicked");
+        modeSnap.nextButton = Button("NextArrowClicked", home, modes, "NextArrowClicked");
+        modeSnap.previousButton.onClick.AddPersistentListener(homeController, "UpdateText");
+        modeSnap.nextButton.onClick.AddPersistentListener(homeController, "UpdateText");
 
         GameObject options = UI("options_panel", canvasMenu, typeof(OptionsController));
         OptionsController optionsController = options.GetComponent<OptionsController>();

@@ -1,14 +1,17 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
 /// Pages side by side in a content object, snapped one at a time: a horizontal swipe moves one page,
-/// and the pagination follows the page shown.
+/// and the pagination follows the page shown. Where the pages have arrow buttons, a swipe clicks them.
 /// </summary>
 public class ScrollRectSnap : MonoBehaviour, IEndDragHandler
 {
     /* inspector */
     public Pagination pagination;
+    public Button previousButton;
+    public Button nextButton;
     /* private */
     private GameObject[] _components;
     private int _currentComponentId = 0;
@@ -26,11 +29,13 @@ public class ScrollRectSnap : MonoBehaviour, IEndDragHandler
         content.anchoredPosition = new Vector2(Mathf.Lerp(content.anchoredPosition.x, _targetX, Time.deltaTime * 10), content.anchoredPosition.y);
     }
 
-    // A swipe to the left shows the next page, to the right the previous one.
+    // A swipe to the left shows the next page, to the right the previous one, through the arrow if there is one.
     public void OnEndDrag (PointerEventData eventData)
 	{
         float swipe = eventData.position.x - eventData.pressPosition.x;
-        if (swipe < 0) MoveToComponentId(_currentComponentId + 1);
+        Button arrow = swipe < 0 ? nextButton : swipe > 0 ? previousButton : null;
+        if (arrow != null) arrow.onClick.Invoke();
+        else if (swipe < 0) MoveToComponentId(_currentComponentId + 1);
         else if (swipe > 0) MoveToComponentId(_currentComponentId - 1);
     }
 

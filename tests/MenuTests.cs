@@ -46,12 +46,19 @@ public class MenuTests : GameTest
     [Fact]
     public void ArrowsMoveBetweenModesAndStopAtTheEnds()
     {
+        PlayerPrefs.SetInt("ppKeyBestScore2", 4);
+        PlayerPrefs.SetInt("ppKeyGamesPlayed3", 1);
         Launch();
-        foreach (var (arrow, mode) in new[] { ("Previous", 1), ("Next", 2), ("Next", 3), ("Next", 3), ("Previous", 2) })
+        // A swipe to the left is the next arrow, to the right the previous one.
+        foreach (var (arrow, mode) in new[] { ("Previous", 1), ("Next", 2), ("Next", 3), ("Next", 3), ("Previous", 2), ("right", 1), ("left", 2), ("left", 3) })
         {
-            Host.Click(arrow + "ArrowClicked");
+            if (char.IsUpper(arrow[0])) Host.Click(arrow + "ArrowClicked");
+            else Host.Swipe("gameModes", arrow);
             Assert.Equal(mode, PlayerPrefs.GetInt("ppKeyCurrentGameModeId"));
             Assert.Contains("nav-selected", Host.Show("pagination").Split('\n')[mode]);
+            string home = Host.Show("home_panel");
+            Assert.Contains("Best score : " + (mode == 2 ? 4 : 0), home);
+            Assert.Contains("Games played : " + (mode == 3 ? 1 : 0), home);
         }
     }
 
