@@ -117,9 +117,9 @@ public static class GameScene
         HomeGameModeController modes = content.GetComponent<HomeGameModeController>();
         modes.prefab = modePrefab;
         modes.pagination = Pagination("pagination", carousel, navDotPrefab, dotMaterial);
-        carousel.GetComponent<ScrollRectSnap>().pagination = modes.pagination.GetComponent<Pagination>();
-        // Each arrow also refreshes the home texts for the mode it selects; a swipe on the modes clicks the arrow.
         ScrollRectSnap modeSnap = carousel.GetComponent<ScrollRectSnap>();
+        modeSnap.pagination = modes.pagination.GetComponent<Pagination>();
+        // Each arrow also refreshes the home texts for the mode it selects; a swipe on the modes clicks the arrow.
         modeSnap.previousButton = Button("PreviousArrowClicked", home, modes, "PreviousArrowClicked");
         modeSnap.nextButton = Button("NextArrowClicked", home, modes, "NextArrowClicked");
         modeSnap.previousButton.onClick.AddPersistentListener(homeController, "UpdateText");
