@@ -154,15 +154,14 @@ public static class GameObjectExtensions
     }
 
     /// <summary>
-    /// Finds the camera by the name "Main Camera" on each call. The receiver is never used. The
-    /// final argument 10 goes in as Physics.Raycast's layer mask, so it is read as bits, not as a
-    /// layer number.
+    /// Finds the camera by the name "Main Camera" on each call. The receiver is never used. Only
+    /// colliders on layer 10 are hit: Physics.Raycast takes a mask of bits, not a layer number.
     /// </summary>
     public static bool IsIn(this GameObject gameObject, Vector3 pos)
     {
         Ray ray = GameObject.Find("Main Camera").GetComponent<Camera>().ScreenPointToRay(pos);
         RaycastHit hit;
-        return Physics.Raycast(ray, out hit, float.PositiveInfinity, 10);
+        return Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << 10);
     }
 
     /// <summary>
@@ -194,11 +193,11 @@ public static class GameObjectExtensions
 
     #region ROTATION
     /// <summary>
-    /// Reads the raw x, y and z fields of the rotation quaternion, not Euler angles in degrees.
+    /// Reads the rotation as Euler angles in degrees, as the setter below writes them.
     /// </summary>
     public static Vector3 Rotation(this GameObject _gameObject)
     {
-        return new Vector3(_gameObject.transform.rotation.x, _gameObject.transform.rotation.y, _gameObject.transform.rotation.z);
+        return _gameObject.transform.rotation.eulerAngles;
     }
 
     public enum Degree { X, Y, Z }

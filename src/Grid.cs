@@ -169,10 +169,11 @@ public class Grid: Node
                 parseRushModePoints = PlayerPrefs.GetInt("kRushModePoints");
             } break;
             case (int)Tools.ModeGame.TimeAttack: {
-                _gameDuration = PlayerPrefs.GetInt("kTimeAttackModeDuration");
-                parseDelayNoActionAddRow = PlayerPrefs.GetFloat("kTimeAttackModeDelayNoActionAddRow");
-                parseTimeAttackModePerfectBonusTime = PlayerPrefs.GetInt("kTimeAttackModePerfectBonus");
-                UpdateTimer(_gameDuration);
+                _gameDuration = PlayerPrefs.GetInt("kTimeAttackModeDuration", Constant.kTimeAttackModeDuration);
+                parseDelayNoActionAddRow = PlayerPrefs.GetFloat("kTimeAttackModeDelayNoActionAddRow", Constant.kTimeAttackModeDelayNoActionAddRow);
+                parseTimeAttackModePerfectBonusTime = PlayerPrefs.GetInt("kTimeAttackModePerfectBonus", Constant.kTimeAttackModePerfectBonus);
+                // No time has gone by yet: the countdown starts from the full duration.
+                UpdateTimer(0);
                 break;
             }
             case (int)Tools.ModeGame.Survival: {
@@ -390,11 +391,13 @@ public class Grid: Node
 
     private void DeselectAllItems () {
         int selectedItemCount = _selectedItems.Count;
+        // A copy, since each call removes from _selectedItems and the last one clears it.
+        List<Item> selectedItems = new List<Item>(_selectedItems);
 
         if (selectedItemCount > 0) {
             for (int index = 0 ; index < selectedItemCount ; index++)
             {
-                GetItemAndNeighborsAnd(false, _selectedItems[index]);
+                GetItemAndNeighborsAnd(false, selectedItems[index]);
             }
         }
 

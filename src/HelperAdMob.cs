@@ -15,16 +15,17 @@ public class HelperAdMob :MonoBehaviour{
 
 	private BannerView _bannerView;
     private InterstitialAd _interstitial;
+    private IEnumerator _loadAdMob;
 
     public void RequestBanner(){
         // Ads are never requested in the editor.
         if(Application.isEditor) return;
-        // Screen height in inches; screens 3.1 inches tall or more get the larger Leaderboard
-        // banner.
-        float screenHeight = ((float)Screen.height/(float)Screen.dpi);
+        // Screen width in inches; the larger Leaderboard banner is 728 dp wide, a dp being 1/160
+        // inch, so only screens at least 4.55 inches wide get it.
+        float screenWidth = ((float)Screen.width/(float)Screen.dpi);
 		
         AdSize size=AdSize.Banner;
-        if(screenHeight >= 3.1){
+        if(screenWidth >= 4.55){
             size=AdSize.Leaderboard;
         }	
 		
@@ -89,12 +90,13 @@ public class HelperAdMob :MonoBehaviour{
 	}
 
     /// <summary>
-    /// Each call creates a new InterstitialAd and overwrites _interstitial, which cuts the link to
-    /// any earlier one.
+    /// Each call creates a new InterstitialAd, not loaded yet, and overwrites _interstitial, which
+    /// cuts the link to any earlier one.
     /// </summary>
     public void RequestInterstitial(){
         // Initialize an InterstitialAd.
         _interstitial = new InterstitialAd(AD_UNIT_ID_INTERSTITIAL);
+        adMobIsAvailable=false;
         
         // Create an ad request with the test devices.
         AdRequest request = new AdRequest.Builder()
@@ -124,13 +126,12 @@ public class HelperAdMob :MonoBehaviour{
 
 	void HandleInterstitialLoaded(object sender, System.EventArgs args)
 	{
-		// This flag is set to true but never reset here, so later LoadAdMob waits end at once.
 		adMobIsAvailable=true;
 	}
 	
 	void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		StopCoroutine(LoadAdMob());
+		if(_loadAdMob != null) StopCoroutine(_loadAdMob);
 	}
 	
 	void HandleInterstitialOpened(object sender, System.EventArgs args)
@@ -175,15 +176,16 @@ public class HelperAdMob :MonoBehaviour{
 
 	public IEnumerator RetryAdMob(){
 		//wait until correct reload Ad
-		yield return StartCoroutine(LoadAdMob());
+		yield return StartCoroutine(_loadAdMob = LoadAdMob());
 		yield return StartCoroutine(LaunchAd());
 	}
 
 	/// <summary>
-	/// Waits by polling every 0.1 s until an interstitial has loaded; it waits forever if none ever
-	/// loads.
+	/// Waits by polling every 0.1 s until an interstitial has loaded; when RetryAdMob runs it, a
+	/// failed load stops the wait.
 	/// </summary>
 	public IEnumerator LoadAdMob() {
+		if(_interstitial != null) _interstitial.Destroy();
 		this.RequestInterstitial();
 		//wait until an ad is available
 		while (!adMobIsAvailable) {

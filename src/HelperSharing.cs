@@ -28,7 +28,7 @@ public class HelperSharing
 	private static int nbBest;
     /// <summary>
     /// The first call only creates the counter. Later calls raise it until it reaches minHighScore,
-    /// and only then show the dialog.
+    /// and only then show the dialog; a counter above minHighScore (Never) shows it no more.
     /// </summary>
     public static void AskToShareHighScore(){
 		if (!PlayerPrefs.HasKey("ppKeyShareBestScore")) {
@@ -42,7 +42,7 @@ public class HelperSharing
 			return;
 		}
 		
-        if(PlayerPrefs.GetInt("ppKeyShareBestScore")>=Constants.minHighScore){
+        if(PlayerPrefs.GetInt("ppKeyShareBestScore")==Constants.minHighScore){
 			Localize();
             NPBinding.UI.ShowAlertDialogWithMultipleButtons(SBTitle, SBMessage, new string[]{SBShareBestOk, SBNotNow, SBNever}, ShareBestScore);
 		}
@@ -56,13 +56,13 @@ public class HelperSharing
 	private static void ShareBestScore(string _buttonPressed){
 
         if (_buttonPressed.Equals (SBShareBestOk)){
-            // Ok and Never both set the counter to minHighScore, so the prompt keeps showing on
-            // later best scores.
+            // Ok keeps the counter at minHighScore, so the prompt shows on later best scores;
+            // Never sets it above, so it shows no more.
             PlayerPrefs.SetInt ("ppKeyShareBestScore",Constants.minHighScore);
 			HelperGameAnalytics.NewDesignEvent ("end:shareBestScore:ok");
             ShareClicked (true);
         }else if (_buttonPressed.Equals (SBNever)) {
-            PlayerPrefs.SetInt ("ppKeyShareBestScore",Constants.minHighScore);
+            PlayerPrefs.SetInt ("ppKeyShareBestScore",Constants.minHighScore+1);
 			HelperGameAnalytics.NewDesignEvent ("end:shareBestScore:never");
 		}else{
 			HelperGameAnalytics.NewDesignEvent ("end:shareBestScore:later");

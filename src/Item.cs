@@ -191,7 +191,7 @@ public class Item : Node
 
   public void UpdateRow(int row, int col, bool anim, bool ease)
   {
-    UpdateRow(row, col, anim, true, true);
+    UpdateRow(row, col, anim, ease, true);
   }
 
   /// <summary>
@@ -440,8 +440,8 @@ public class Item : Node
   // NOTE : Est utilisé seulement par la grid pour detecter les mouvemenet de la souris
   public override bool HitTestWithWorldPos(Vector2 pos)
   {
-    // True if any 2D collider is under the screen point, not just this tile's.
-    return (bool)Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(pos).xy());
+    // True only if the 2D collider under the screen point is this tile's.
+    return Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(pos).xy()) == GetComponent<Collider2D>();
   }
 
   public void DestroyHimself()

@@ -43,7 +43,7 @@ public static class ListExtensions
         return list[list.Count - 1];
     }
 
-    public static void Last<T>(this List<T> list, T val)
+    public static void SetLast<T>(this List<T> list, T val)
     {
         if (list.IsEmpty())
         {

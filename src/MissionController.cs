@@ -112,6 +112,7 @@ public class MissionController : MonoBehaviour
         string missionsString = PlayerPrefs.GetString("ppKeyMissionsValues");
         string[] missionsDatas = missionsString.Split('#');
         string start = string.Empty;
+        bool saved = false;
         foreach (var missionsData in missionsDatas)
         {
             string[] missionData = missionsData.Split(':');
@@ -120,11 +121,14 @@ public class MissionController : MonoBehaviour
                 // Only the entry for this mission is rewritten; every other entry is copied
                 // unchanged, keeping order.
                 start += missionData[0] + ":" + _currentValue + "#";
+                saved = true;
             } else
             {
                 start += missionsData + "#";
             }
         }
+        // A mission added after the string was first written has no entry yet, so it gets one.
+        if (!saved) start += _mission.missionID + ":" + _currentValue + "#";
         // Drops the trailing '#' so the stored string keeps the same form as the one written at
         // first start.
         start = start.Remove(start.Length - 1);

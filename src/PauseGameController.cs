@@ -51,8 +51,9 @@ public class PauseGameController : MonoBehaviour
 
     void OnEnable ()
 	{
-        UpdateButton(btMusic, (PlayerPrefs.GetInt("ppKeyMusic") == 0 ? "off" : "on"));
-        UpdateButton(btSound, (PlayerPrefs.GetInt("ppKeySound") == 0 ? "off" : "on"));
+        // A missing key reads as 1, the default that Start stores after this first OnEnable.
+        UpdateButton(btMusic, (PlayerPrefs.GetInt("ppKeyMusic", 1) == 0 ? "off" : "on"));
+        UpdateButton(btSound, (PlayerPrefs.GetInt("ppKeySound", 1) == 0 ? "off" : "on"));
         UpdateButton(btLang, PlayerPrefs.GetString("ppKeyLanguage").ToLower());
         // Reset on every open so a close event left from an earlier pause is ignored.
         _isAnimClose = false;

@@ -88,6 +88,11 @@ public class TutoScreen : Node
     switch (gameMode)
     {
       case 0:
+        _spriteTuto1.enabled = true;
+        _spriteTuto2.enabled = true;
+        _labelTuto2.enabled = true;
+        _spriteTuto3.enabled = true;
+        _labelTuto3.enabled = true;
         _labelTuto1.enabled = false;
         _labelTutoMessage.enabled = false;
         _labelTutoTitle.enabled = false;

@@ -27,7 +27,7 @@ public class MenuTests : GameTest
                 Environment.SetEnvironmentVariable("LANG", system);
                 Launch();
                 Assert.Contains("tapToPlay \"" + tap + "\"", Host.Show("home_panel"));
-                Assert.Equal(premium == 0, log.ToString().Contains("AdMob: banner"));
+                Assert.Equal(premium == 0, log.ToString().Contains("AdMob: banner Banner at Bottom")); // a phone: not the wide Leaderboard
                 Assert.Equal(premium == 0, log.ToString().Contains("AdMob: interstitial requested"));
             }
         }

@@ -142,6 +142,8 @@ public class PartsTests : RuleFlow
         bare.Position(GameObjectExtensions.Operation.Add, GameObjectExtensions.Degree.Y, 2);
         bare.Localeposition(GameObjectExtensions.Operation.Multiply, GameObjectExtensions.Degree.X, 4);
         Assert.Equal(new Vector3(4, 5, 0), bare.Position());
+        bare.Rotation(GameObjectExtensions.Degree.Z, 30);
+        Assert.Equal(30, bare.Rotation().z, 3);
         GameObject sprite = new GameObject("sprite", typeof(SpriteRenderer));
         sprite.GetComponent<SpriteRenderer>().sprite = new Sprite();
         sprite.ResizeSpriteToScreen(new GameObject("camera", typeof(Camera)).GetComponent<Camera>(), 0, 1);
@@ -174,5 +176,8 @@ public class PartsTests : RuleFlow
         Assert.DoesNotContain("shown", log.ToString());
         Host.Wait(0.5f);
         Assert.Contains("AdMob: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID shown", log.ToString());
+        adMob.StartCoroutine(adMob.RetryAdMob()); // again, waiting for a new ad
+        Host.Wait(0.5f);
+        Assert.Equal(2, log.ToString().Split(" shown ").Length - 1);
     }
 }

@@ -60,6 +60,14 @@ public class PlayTests : GameTest
         Host.Click("tapToPlay");
         Host.Wait(0.5f);
         Assert.Null(GameObject.Find("tutorial_panel"));
+        // A Time Attack game, the stored mode being 1: its countdown starts full and play goes on.
+        Engine.UnloadScene();
+        PlayerPrefs.SetInt("gameMode", 1);
+        Random.InitState(7);
+        Play();
+        Match();
+        Host.Wait(1);
+        Assert.Contains("labelScore \"4\"", Host.Show("game_panel_main"));
     }
 
     [Fact]

@@ -111,6 +111,20 @@ public class RulesTests : RuleFlow
         Assert.Equal("34", Selected());
         Host.Up();
         Assert.Equal("4", Score());
+        // Rows on the no-action delay alone: a held selection of two columns drops before the row.
+        Engine.UnloadScene();
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetFloat("kDelayAddRow", 0);
+        PlayerPrefs.SetFloat("kDelayNoActionAddRow", 3);
+        Play();
+        Host.Down("Item(3,1)1");
+        Host.Move("Item(4,0)1");
+        Assert.Equal("34", Selected());
+        Host.Wait(3.5f);
+        Host.Up();
+        Assert.Equal("", Selected());
+        Assert.Equal(5, Tallest());
+        Assert.Equal("0", Score());
     }
 
     [Fact]
@@ -197,6 +211,9 @@ public class RulesTests : RuleFlow
         list.Last(3, "z");
         list.RemoveLast(1);
         Assert.Equal(new[] { "z", "b", "d" }, list);
+        List<int> numbers = new List<int> { 1, 2 };
+        numbers.SetLast(5);
+        Assert.Equal(new[] { 1, 5 }, numbers);
         Assert.Throws<Exception>(() => list.Last(3));
         Assert.Throws<Exception>(() => list.Last(-1));
         Assert.Throws<Exception>(() => list.Last(3, "x"));
@@ -211,7 +228,7 @@ public class RulesTests : RuleFlow
     }
 
     [Fact]
-    public void MissionProgressIsCappedAtItsTargetAndAnUnknownIdLeavesTheStringAlone()
+    public void MissionProgressIsCappedAtItsTargetAndAMissionMissingFromTheStringIsAdded()
     {
         PlayerPrefs.SetString("ppKeyMissionsValues", "1:0#2:190");
         MissionController known = Row(2, 200);
@@ -221,7 +238,7 @@ public class RulesTests : RuleFlow
         MissionController unknown = Row(9, 10);
         unknown.UpdateMission(3);
         Assert.Equal("3/10", Counter(unknown));
-        Assert.Equal("1:0#2:200", PlayerPrefs.GetString("ppKeyMissionsValues"));
+        Assert.Equal("1:0#2:200#9:3", PlayerPrefs.GetString("ppKeyMissionsValues"));
     }
 
     [Fact]
@@ -241,5 +258,8 @@ public class RulesTests : RuleFlow
         Assert.DoesNotContain("Dialog:", log.ToString());
         HelperSharing.AskToShareHighScore();
         Assert.Contains("Dialog: New best score!", log.ToString());
+        Host.Dialog("Never");
+        HelperSharing.AskToShareHighScore();
+        Assert.Single(Regex.Matches(log.ToString(), "Dialog: New best score!"));
     }
 }
