@@ -100,6 +100,10 @@ public class MenuTests : GameTest
     [Fact]
     public void MissionsListTheGroupProgressAndTurnTheButtonIntoHome()
     {
+        Launch(); // a new player, with no missions stored yet
+        Nav("btMissions");
+        Assert.Contains("0/6", Host.Show("missions_panel"));
+        Engine.UnloadScene();
         PlayerPrefs.SetString("ppKeyMissionsValues", "1:50#2:200#3:0#4:0#5:0#6:0");
         Launch();
         Nav("btMissions");
