@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -170,7 +171,6 @@ public class PartsTests : RuleFlow
     [Fact]
     public void AdMobRetryShowsAnInterstitialOnceOneHasLoaded()
     {
-        HelperAdMob.adMobIsAvailable = false;
         HelperAdMob adMob = new GameObject("_sdk_admob", typeof(HelperAdMob)).GetComponent<HelperAdMob>();
         adMob.StartCoroutine(adMob.RetryAdMob());
         Assert.DoesNotContain("shown", log.ToString());
@@ -178,6 +178,6 @@ public class PartsTests : RuleFlow
         Assert.Contains("AdMob: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID shown", log.ToString());
         adMob.StartCoroutine(adMob.RetryAdMob()); // again, waiting for a new ad
         Host.Wait(0.5f);
-        Assert.Equal(2, log.ToString().Split(" shown ").Length - 1);
+        Assert.Equal(2, Regex.Matches(log.ToString(), "AdMob: interstitial \\S+ shown").Count);
     }
 }
